@@ -2,13 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum FadeStage
-{
-    GoingToBlack,
-    GoingToTransparent,
-    Stopped,
-    Waiting
-}
 [RequireComponent(typeof(CanvasGroup))]
 public class Fade : MonoBehaviour
 {

@@ -75,7 +75,7 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
     /// </summary>
     void ButtonChoice1()
     {
-        if (RandomChoiceGenerator.GetOption1().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != Interfaces.IEquipment.EquipmentType.STAT)
+        if (RandomChoiceGenerator.GetOption1().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != EnumNames.Equipment_Type.StatBoost)
         {
             // A copy is given to the player so the prefab in the pool is left untouched.
             test[index] = Instantiate(RandomChoiceGenerator.GetOption1());
@@ -96,7 +96,7 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
 
     void ButtonChoice2()
     {
-        if (RandomChoiceGenerator.GetOption2().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != Interfaces.IEquipment.EquipmentType.STAT)
+        if (RandomChoiceGenerator.GetOption2().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != EnumNames.Equipment_Type.StatBoost)
         {
             test[index] = Instantiate(RandomChoiceGenerator.GetOption2());
             LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(test[index]);
@@ -113,7 +113,7 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
     
     void ButtonChoice3()
     {
-        if (RandomChoiceGenerator.GetOption3().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != Interfaces.IEquipment.EquipmentType.STAT)
+        if (RandomChoiceGenerator.GetOption3().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != EnumNames.Equipment_Type.StatBoost)
         {
             test[index] = Instantiate(RandomChoiceGenerator.GetOption3());
             LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(test[index]);

@@ -35,6 +35,7 @@ public class UI_PauseMenu : MonoBehaviour
         Quit.onClick.AddListener(OnQuitClick);
 
         UIManager.Instance.SetPauseMenu(gameObject);
+        LateStart();
     }
 
     private void OnDestroy()
