@@ -188,7 +188,7 @@ public static class Level
             .Set("Upgrades", Button("Upgrades", levelUp));
 
         Transform newItems = Make("NewItemWindow", canvas).transform;
-        UI_PickNewEquipment picks = newItems.gameObject.AddComponent<UI_PickNewEquipment>().Set("AllAvailableEquipment", prefabs.NewItems);
+        UI_PickNewEquipment picks = newItems.gameObject.AddComponent<UI_PickNewEquipment>().Set("AllAvailableEquipment", new List<GameObject>(prefabs.NewItems));
         newItems.gameObject.AddComponent<UI_NewEquipmentPanelScript>().Set("RandomChoiceGenerator", picks)
             .Set("Choice1Panel", Option("Item 1", newItems).gameObject).Set("Choice2Panel", Option("Item 2", newItems).gameObject)
             .Set("Choice3Panel", Option("Item 3", newItems).gameObject);

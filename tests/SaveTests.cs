@@ -23,4 +23,25 @@ public class SaveTests : Session
         Assert.Null(saves.GetSave(3));
         Assert.Null(saves.GetSave(-1));
     }
+
+    [Fact]
+    public void SaveSystem_RoundTripsASlotAndClearSaveRewritesItFromTheList()
+    {
+        MasterSave saves = DataManager.Instance.GetMasterSave();
+        DataManager.Instance.HighScoreList[0] = new HighScore("Cy", 7);
+        SaveSystem.SavePlayerData(1);
+        Assert.Equal(("Cy", 7f), (SaveSystem.LoadPlayerData(1).Name[0], SaveSystem.LoadPlayerData(1).Score[0]));
+        Assert.Null(SaveSystem.LoadPlayerData(1).Name[1]);
+        Assert.Equal("Cy", saves.GetSave(1).Name[0]);
+        File.Delete(Path.Combine(SaveFolder, "meatBald2.BALD"));
+        Assert.Null(SaveSystem.LoadPlayerData(2));
+
+        saves.SaveToSlot(3, new PlayerData(null));
+        saves.SaveToSlot(0, null);
+        Assert.Equal("Ann", saves.GetSave(0).Name[0]);
+        DataManager.Instance.HighScoreList[0] = new HighScore("Di", 1);
+        saves.ClearSave(0);
+        Assert.Equal("Di", SaveSystem.LoadPlayerData(0).Name[0]);
+        Assert.Equal("Di", saves.GetSave(0).Name[0]);
+    }
 }
