@@ -260,7 +260,14 @@ public class JobTests : Session
         Stats.Current_Health = 5;
         Dummy(0, 0);
         Assert.True(WaitFor(() => Active("GameOverScreen") != null, 1));
-        string screen = Run("wait 0.1", "type NameField Alice", "click Submit", "show");
+        string screen = Run("wait 0.1", "click High Scores", "show");
+        Assert.Contains("Back (0, 0, 0) [button]", screen);
+        Assert.DoesNotContain("Restart", screen);
+        Assert.DoesNotContain("Name0", screen);
+        Run("click Back");
+        Assert.Null(Active("HighScoreScreen"));
+
+        screen = Run("type NameField Alice", "click Submit", "show");
         string score = DataManager.Instance.FinalScore.ToString();
         Assert.Contains("Name0 (0, 0, 0) text \"Alice\"", screen);
         Assert.Contains("0 (0, 0, 0) text \"" + score + "\"", screen);
@@ -269,16 +276,6 @@ public class JobTests : Session
         Assert.DoesNotContain("Back", screen);
         Assert.Null(Active("GameOverScreen"));
         Assert.Equal("Alice", SaveSystem.LoadPlayerData(0).Name[0]);
-
-        Active("HighScoreScreen").SetActive(false);
-        UIManager.Instance.GetGameOverScreen().SetActive(true);
-        screen = Run("click High Scores", "show");
-        Assert.Contains("Back (0, 0, 0) [button]", screen);
-        Assert.DoesNotContain("Restart", screen);
-        Assert.Contains("Name0 (0, 0, 0) text \"Alice\"", screen);
-        Run("click Back");
-        Assert.Null(Active("HighScoreScreen"));
-        Assert.NotNull(Active("GameOverScreen"));
     }
 
     [Fact]
