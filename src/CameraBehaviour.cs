@@ -4,7 +4,7 @@ using UnityEngine;
 /// Base of the ways a MainCamera can move. m_Camera is the MainCamera whose transform the behaviour
 /// moves and whose Camera it sizes; m_Player is the player it watches.
 /// </summary>
-public class CameraBehaviour
+public abstract class CameraBehaviour
 {
     protected Player m_Player;
     protected MainCamera m_Camera;
@@ -25,33 +25,18 @@ public class CameraBehaviour
 
     }
 
-    public virtual void UpdateRotation(float yawAmount, float pitchAmount)
-    {
-
-    }
-
-    public virtual void SetFacingDirection(Vector3 direction)
-    {
-
-    }
-
     public virtual Vector3 GetControlRotation()
     {
         return Vector3.zero;
     }
 
-    public virtual bool UsesStandardControlRotation()
-    {
-        return true;
-    }
+    public abstract void UpdateRotation(float yawAmount, float pitchAmount);
 
-    public virtual void UpdateCamera()
-    {
+    public abstract void SetFacingDirection(Vector3 direction);
 
-    }
+    public abstract bool UsesStandardControlRotation();
 
-    public virtual void UpdateCameraZoom(float input)
-    {
+    public abstract void UpdateCamera();
 
-    }
+    public abstract void UpdateCameraZoom(float input);
 }
