@@ -257,9 +257,7 @@ public class JobTests : Session
     public void HighScores_SubmitKeepsTheListSavedAndShownAndBackReturns()
     {
         Run("wait 0.2");
-        Stats.Current_Health = 5;
-        Dummy(0, 0);
-        Assert.True(WaitFor(() => Active("GameOverScreen") != null, 1));
+        Die();
         string screen = Run("wait 0.1", "click High Scores", "show");
         Assert.Contains("Back (0, 0, 0) [button]", screen);
         Assert.DoesNotContain("Restart", screen);
@@ -284,9 +282,7 @@ public class JobTests : Session
         PlayToLevelUp();
         Run("click New Items", "click Item 1");
         Assert.Equal(2, WaveManager.Instance.CurrentWave);
-        Stats.Current_Health = 5;
-        Dummy(0, 0);
-        Assert.True(WaitFor(() => Active("GameOverScreen") != null, 1));
+        Die();
         Run("wait 0.1", "type NameField Bob", "click Submit", "wait 0.1", "click Restart", "wait 0.1");
 
         Assert.Equal(1, WaveManager.Instance.CurrentWave);
@@ -307,19 +303,9 @@ public class JobTests : Session
 
         Level.Start();
         Run("wait 0.2");
-        Stats.Current_Health = 5;
-        Dummy(0, 0);
-        Assert.True(WaitFor(() => Active("GameOverScreen") != null, 1));
+        Die();
         Assert.False(Host.QuitRequested);
         Run("wait 0.1", "click Quit");
         Assert.True(Host.QuitRequested);
-    }
-
-    /// <summary>The longest the weapon's timer runs before it fires: its fire rate, less a frame.</summary>
-    static float Cycle(Base_Attack weapon)
-    {
-        float longest = 0;
-        WaitFor(() => (longest = System.Math.Max(longest, weapon.Current_Time_To_Next_Attack)) < 0, 2);
-        return longest + Play.FrameTime / 2;
     }
 }

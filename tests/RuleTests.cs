@@ -59,9 +59,7 @@ public class RuleTests : Session
         Run("wait 1.1");
         Base_Attack weapon = ThePlayer.GetPlayerAttackSlots().GetAttackSlotList()[0].GetComponent<Base_Attack>();
         DataManager.Instance.UpdateHaste(0.9f);
-        float longest = 0;
-        WaitFor(() => (longest = System.Math.Max(longest, weapon.Current_Time_To_Next_Attack)) < 0, 2);
-        Assert.Equal(0.5f, longest, 0.02f);
+        Assert.Equal(0.5, Cycle(weapon), 0.02);
     }
 
     [Fact]

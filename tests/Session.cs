@@ -84,6 +84,22 @@ public abstract class Session : IDisposable
         Assert.Fail(item + " was never offered");
     }
 
+    /// <summary>Lets an enemy standing on the player deal the last hit, up to the game-over screen.</summary>
+    protected static void Die()
+    {
+        Stats.Current_Health = 5;
+        Dummy(0, 0);
+        Assert.True(WaitFor(() => Active("GameOverScreen") != null, 1));
+    }
+
+    /// <summary>The longest the weapon's timer runs before it fires: its fire rate, less a frame.</summary>
+    protected static float Cycle(Base_Attack weapon)
+    {
+        float longest = 0;
+        WaitFor(() => (longest = System.Math.Max(longest, weapon.Current_Time_To_Next_Attack)) < 0, 2);
+        return longest + Play.FrameTime / 2;
+    }
+
     /// <summary>An enemy from the pool that stands still where it is put, as the spawner places them.</summary>
     protected static Enemy Dummy(float x, float y, int damage = 10)
     {
