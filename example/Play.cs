@@ -46,7 +46,7 @@ public static class Play
                 else if (!button.interactable)
                     output.WriteLine(rest + " is not interactable");
                 else
-                    button.onClick.Invoke();
+                    Host.Frame(FrameTime, button.onClick.Invoke);
                 break;
             case "type" when words.Length > 1:
                 TMP_InputField field = Find<TMP_InputField>(words[1]);

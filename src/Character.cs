@@ -15,7 +15,6 @@ public class Character : MonoBehaviour, Interfaces.ICharacter
     {
         // Stats must be initialised before their values are copied into DataManager.
         Stats.Init();
-        DataManager.Instance.MaxHealth = Stats.Base_Health;
         DataManager.Instance.CurrentHealth = Stats.Base_Health;
         DataManager.Instance.Speed = Stats.Current_Speed_Mod;
         DataManager.Instance.healthChange += HealthUpdate;

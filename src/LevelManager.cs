@@ -208,6 +208,7 @@ public class LevelManager : MonoBehaviour
         // Needs a save in slot 0. Clearing the player lets the reloaded scene's Player register
         // itself.
         DataManager.Instance.LoadData(SaveSystem.LoadPlayerData(0));
+        DataManager.Instance.ResetData();
         m_CurrentPlayer = null;
         Time.timeScale = 0;
         LoadLevel(SceneManager.GetActiveScene().buildIndex, false);

@@ -48,19 +48,19 @@ public class UI_PauseMenu : MonoBehaviour
 
     public void SetAttackText()
     {
-        // Stat multipliers are shown as a percent bonus: a value of 1.25 gives 125 - 99.9 = 25.1,
-        // shown as " + 25%". The 0.1 offset makes a value of 1.0 show 0 rather than risk rounding
+        // Bonuses are shown as a percent on Speed's scale: a bonus of 0.25 gives 125 - 99.9 = 25.1,
+        // shown as " + 25%". The 0.1 offset makes a bonus of 0 show 0 rather than risk rounding
         // to -1.
-        float num = Mathf.Abs(DataManager.Instance.Attack * 100) - 99.9f;
+        float num = Mathf.Abs((1 + DataManager.Instance.Attack) * 100) - 99.9f;
         string text = " + " + ((int)num).ToString() + "%";
 
         AttackText.text = text;
     }
     public void SetHasteText()
     {
-        // The outer Abs keeps the shown number non-negative, so a value of 0.8 gives 20.1 and
+        // The outer Abs keeps the shown number non-negative, so a bonus of -0.2 gives 20.1 and
         // displays " + 20%".
-        float num = Mathf.Abs(Mathf.Abs(DataManager.Instance.Haste * 100) - 99.9f);
+        float num = Mathf.Abs(Mathf.Abs((1 + DataManager.Instance.Haste) * 100) - 99.9f);
         string text = " + " + ((int)num).ToString() + "%";
 
         HasteText.text = text;
@@ -76,7 +76,7 @@ public class UI_PauseMenu : MonoBehaviour
     {
         // Only the x component of Size is shown, so the displayed bonus assumes x reflects the
         // overall scale.
-        float num = Mathf.Abs(DataManager.Instance.Size.x * 100) - 99.9f;
+        float num = Mathf.Abs((1 + DataManager.Instance.Size.x) * 100) - 99.9f;
         string text = " + " + ((int)num).ToString() + "%";
 
         SizeText.text = text;

@@ -208,7 +208,7 @@ public class JobTests : Session
             Level.Assets.NewItems.Single(item => item.name == boost).GetComponent<StatBoostBase>().OnPick();
 
         Assert.Equal(120, Stats.Current_Health);
-        Assert.True(Stats.Current_Max_Health >= 120);
+        Assert.Equal(120, Stats.Current_Max_Health);
         Assert.Equal(5.5f, Stats.Current_Speed, 3);
         Assert.Equal(0.9, Cycle(weapons[0]), 0.02);
         Assert.Equal(0.675, Cycle(weapons[1]), 0.02);
@@ -221,15 +221,24 @@ public class JobTests : Session
         Assert.True(WaitFor(() => DataManager.Instance.DamageInflicted > before, 1));
         // A boosted brick (10 + 10%) or tear (8 + 10%), whichever reaches it first.
         Assert.Contains(System.Math.Round(DataManager.Instance.DamageInflicted - before, 1), new[] { 11, 8.8 });
+        AssertPauseTexts(" + 10%");
+    }
+
+    /// <summary>Pauses, expects every stat text of the pause menu to read the given bonus, and resumes.</summary>
+    static void AssertPauseTexts(string bonus)
+    {
+        Run("press Pause");
+        Assert.All(new[] { "Attack", "Haste", "Speed", "Size" }, stat => Assert.Equal(bonus, Text(stat)));
+        Run("press Pause");
     }
 
     [Fact]
     public void Pause_StopsTimeAndShowsTheStatsUntilPauseOrBack()
     {
-        string screen = Run("wait 0.5", "press Pause", "show");
+        Run("wait 0.5");
+        AssertPauseTexts(" + 0%");
+        Run("press Pause");
         Assert.Equal(0, Time.timeScale);
-        Assert.Contains("Speed (0, 0, 0) text \" + 0%\"", screen);
-        Assert.Contains("Attack (0, 0, 0) text \" + ", screen);
         Vector3 enemy = Host.Objects.First(o => o.GetComponent<Enemy>() != null).transform.position;
         Run("hold Horizontal 1", "wait 0.5", "hold Horizontal 0");
         Assert.Equal(Vector3.zero, ThePlayer.transform.position);
@@ -258,14 +267,7 @@ public class JobTests : Session
     {
         Run("wait 0.2");
         Die();
-        string screen = Run("wait 0.1", "click High Scores", "show");
-        Assert.Contains("Back (0, 0, 0) [button]", screen);
-        Assert.DoesNotContain("Restart", screen);
-        Assert.DoesNotContain("Name0", screen);
-        Run("click Back");
-        Assert.Null(Active("HighScoreScreen"));
-
-        screen = Run("type NameField Alice", "click Submit", "show");
+        string screen = Run("type NameField Alice", "click Submit", "show");
         string score = DataManager.Instance.FinalScore.ToString();
         Assert.Contains("Name0 (0, 0, 0) text \"Alice\"", screen);
         Assert.Contains("0 (0, 0, 0) text \"" + score + "\"", screen);
@@ -274,6 +276,16 @@ public class JobTests : Session
         Assert.DoesNotContain("Back", screen);
         Assert.Null(Active("GameOverScreen"));
         Assert.Equal("Alice", SaveSystem.LoadPlayerData(0).Name[0]);
+
+        Run("click Restart", "wait 0.2");
+        Die();
+        screen = Run("click High Scores", "show");
+        Assert.Contains("Back (0, 0, 0) [button]", screen);
+        Assert.DoesNotContain("Restart", screen);
+        Assert.Contains("Name0 (0, 0, 0) text \"Alice\"", screen);
+        Run("click Back");
+        Assert.Null(Active("HighScoreScreen"));
+        Assert.NotNull(Active("GameOverScreen"));
     }
 
     [Fact]
@@ -282,14 +294,19 @@ public class JobTests : Session
         PlayToLevelUp();
         Run("click New Items", "click Item 1");
         Assert.Equal(2, WaveManager.Instance.CurrentWave);
+        Level.Assets.NewItems.Single(item => item.name == "AttackUp").GetComponent<StatBoostBase>().OnPick();
         Die();
-        Run("wait 0.1", "type NameField Bob", "click Submit", "wait 0.1", "click Restart", "wait 0.1");
+        Run("type NameField Bob", "click Submit", "click Restart", "wait 0.1");
 
         Assert.Equal(1, WaveManager.Instance.CurrentWave);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(100, Stats.Current_Health);
         Assert.Equal(1f, Object.FindObjectOfType<CanvasGroup>().alpha, 1);
         Assert.Single(Host.Objects, o => o.name == "DataManager");
+        Assert.Equal(new[] { 0f, 0, 0 }, new[] { DataManager.Instance.Score, DataManager.Instance.DamageInflicted, DataManager.Instance.DamageTaken });
+        AssertPauseTexts(" + 0%");
+        Level.Assets.NewItems.Single(item => item.name == "HealthUp").GetComponent<StatBoostBase>().OnPick();
+        Assert.Equal((120, 120), (Stats.Current_Health, Stats.Current_Max_Health));
         Run("wait 2");
         Assert.True(Object.FindObjectOfType<CanvasGroup>().alpha < 0.5f);
         Assert.Equal(2, Host.Objects.Count(o => o.GetComponent<Enemy>() != null && o.activeSelf));
