@@ -140,8 +140,7 @@ public class JobTests : Session
         Assert.Contains("Health (0, 0, 0) text \"80 / 100\"", screen);
         Assert.Contains("HealthSlider (0, 0, 0) slider 0.8", screen);
 
-        Stats.Current_Health = 5;
-        Assert.True(WaitFor(() => Active("GameOverScreen") != null, 1));
+        Die();
         Assert.Equal(0, Time.timeScale);
         DataManager.Instance.CalculateScore();
         Assert.Equal(DataManager.Instance.FinalScore.ToString(), Text("FinalScore"));
@@ -205,7 +204,7 @@ public class JobTests : Session
         PickThroughInteract("Meat Cry");
         Base_Attack[] weapons = ThePlayer.GetPlayerAttackSlots().GetAttackSlotList().Select(w => w.GetComponent<Base_Attack>()).ToArray();
         foreach (string boost in new[] { "AttackUp", "HasteUp", "SizeUp", "HealthUp", "SpeedUp" })
-            Level.Assets.NewItems.Single(item => item.name == boost).GetComponent<StatBoostBase>().OnPick();
+            Item(boost).GetComponent<StatBoostBase>().OnPick();
 
         Assert.Equal(120, Stats.Current_Health);
         Assert.Equal(120, Stats.Current_Max_Health);
@@ -294,7 +293,7 @@ public class JobTests : Session
         PlayToLevelUp();
         Run("click New Items", "click Item 1");
         Assert.Equal(2, WaveManager.Instance.CurrentWave);
-        Level.Assets.NewItems.Single(item => item.name == "AttackUp").GetComponent<StatBoostBase>().OnPick();
+        Item("AttackUp").GetComponent<StatBoostBase>().OnPick();
         Die();
         Run("type NameField Bob", "click Submit", "click Restart", "wait 0.1");
 
@@ -305,7 +304,7 @@ public class JobTests : Session
         Assert.Single(Host.Objects, o => o.name == "DataManager");
         Assert.Equal(new[] { 0f, 0, 0 }, new[] { DataManager.Instance.Score, DataManager.Instance.DamageInflicted, DataManager.Instance.DamageTaken });
         AssertPauseTexts(" + 0%");
-        Level.Assets.NewItems.Single(item => item.name == "HealthUp").GetComponent<StatBoostBase>().OnPick();
+        Item("HealthUp").GetComponent<StatBoostBase>().OnPick();
         Assert.Equal((120, 120), (Stats.Current_Health, Stats.Current_Max_Health));
         Run("wait 2");
         Assert.True(Object.FindObjectOfType<CanvasGroup>().alpha < 0.5f);

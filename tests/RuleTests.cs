@@ -15,7 +15,7 @@ public class RuleTests : Session
     /// <summary>Gives the player a weapon the way a picked new item is given.</summary>
     static Base_Attack Give(string weapon)
     {
-        GameObject copy = Object.Instantiate(Level.Assets.NewItems.Single(item => item.name == weapon));
+        GameObject copy = Object.Instantiate(Item(weapon));
         ThePlayer.GetPlayerAttackSlots().AddToEquipmentList(copy);
         return copy.GetComponent<Base_Attack>();
     }
@@ -85,7 +85,7 @@ public class RuleTests : Session
     {
         Run("wait 0.05");
         Base_Attack weapon = Give(name);
-        var descriptions = new System.Collections.Generic.List<string> { Level.Assets.NewItems.Single(i => i.name == name).GetComponent<Base_Attack>().GetDiscription() };
+        var descriptions = new System.Collections.Generic.List<string> { Item(name).GetComponent<Base_Attack>().GetDiscription() };
         while (weapon.CanUpgrade())
         {
             descriptions.Add(weapon.GetDiscription());

@@ -44,6 +44,9 @@ public abstract class Session : IDisposable
 
     protected static GameObject Active(string name) => Host.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
 
+    /// <summary>The new item of that name, as the level offers it.</summary>
+    protected static GameObject Item(string name) => Level.Assets.NewItems.Single(item => item.name == name);
+
     protected static string Text(string name) => Active(name).GetComponent<TMPro.TextMeshProUGUI>().text;
 
     /// <summary>Runs frames until the condition holds, for at most the given seconds of play.</summary>
