@@ -30,7 +30,8 @@ public class ATT_MiniTweet : Base_Attack
         
         Vector3 playerPos = LevelManager.Instance.GetPlayer().transform.position;
 
-        // Damage and scale are passed to the bird only here, together with the spawner it follows.
+        // Damage and scale are passed to the bird here, together with the spawner it follows, and
+        // again by ApplyUpgrades.
         MiniTweet.GetComponent<MiniTweet>().Init(Current_Damage, Current_Scale, SpawnerWP.GetComponent<WayPointSpawner>(), playerPos);
     }
 
@@ -78,5 +79,18 @@ public class ATT_MiniTweet : Base_Attack
                 break;
         }
         base.Upgrade();     
+    }
+
+    /// <summary>
+    /// MiniTweet is unset until Init has created the bird, which is after base.Init has run.
+    /// </summary>
+    protected override void ApplyUpgrades()
+    {
+        base.ApplyUpgrades();
+
+        if(MiniTweet)
+        {
+            MiniTweet.GetComponent<MiniTweet>().Init(Current_Damage, Current_Scale, SpawnerWP.GetComponent<WayPointSpawner>(), transform.position);
+        }
     }
 }

@@ -110,7 +110,7 @@ public class Enemy : MonoBehaviour
     }
 
     /// <summary>
-    /// Knockback lasts 0.25 seconds, then all velocity is cleared.
+    /// Knockback lasts 0.25 seconds, then all velocity is cleared, unless a dash has begun since.
     /// </summary>
     IEnumerator MakeImpusleZero()
     {
@@ -118,7 +118,8 @@ public class Enemy : MonoBehaviour
 
         yield return new WaitForSeconds(0.25f);
 
-        rb.velocity = Vector2.zero;
+        if (GetComponent<EB_MoveThenDash>() == null || !GetComponent<EB_MoveThenDash>().GetIsDashing())
+            rb.velocity = Vector2.zero;
     }
 
     void SpawnHealthDrop()

@@ -108,12 +108,12 @@ public class LevelManager : MonoBehaviour
     IEnumerator LoadAsynchronously(int Level, bool fromSave = false)
     {
         // Pools are emptied before the fade and load begin. Without a Fade, the load waits one
-        // fixed update and then starts without fading.
+        // frame, which passes even at timeScale 0, and then starts without fading.
         PoolManager.EmptyPoolsOnLevelChange();
         Fade Fade = FindObjectOfType<Fade>();
         if (!Fade)
         {
-            yield return new WaitForFixedUpdate();
+            yield return null;
         }
         if (Fade)
         {
@@ -144,7 +144,7 @@ public class LevelManager : MonoBehaviour
         Fade Fade = FindObjectOfType<Fade>();
         if (!Fade)
         {
-            yield return new WaitForFixedUpdate();
+            yield return null;
         }
         if (Fade)
         {

@@ -54,10 +54,8 @@ public class MasterSave
             return;
         }
 
-        // Writes the file from the current high-score list, not from this emptied entry, and
-        // SavePlayerData then overwrites the slot in memory.
         playerDatas[slot] = new PlayerData(null);
-        SaveSystem.SavePlayerData(slot);
+        SaveSystem.SavePlayerData(slot, playerDatas[slot]);
    }
 
     public void LoadAllSaves()

@@ -29,7 +29,7 @@ public class MiniTweet : MonoBehaviour
 
     private void Update()
     {
-        // angle is used as radians here, so the reset at -360 is not one full turn.
+        // angle is in radians, so it is reset after one full turn.
         posX = targetPoint.transform.position.x + (Mathf.Cos(angle) * rotationRad);
         posY = targetPoint.transform.position.y + (Mathf.Sin(angle) * rotationRad);
 
@@ -48,7 +48,7 @@ public class MiniTweet : MonoBehaviour
         transform.position = new Vector2(posX, posY);
         // Negative steps make the orbit run clockwise.
         angle -= Time.deltaTime * angleSpeed;
-        if (angle <= -360)
+        if (angle <= -2 * Mathf.PI)
             angle = 0;
     }
 

@@ -169,6 +169,8 @@ public class Player : MonoBehaviour
             Controller.Init(this);
             return true;
         }
+        // Deactivated first, so the duplicate gets no Update before the deferred destroy.
+        gameObject.SetActive(false);
         Destroy(gameObject);
         return false;
     }

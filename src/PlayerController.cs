@@ -110,7 +110,8 @@ public class PlayerController : Interfaces.IPlayerController
     public void EnableMouseControl()
     {
         Cursor.lockState = CursorLockMode.None;
-        Cursor.visible = m_EnableMouseControl;
+        m_EnableMouseControl = Cursor.lockState == CursorLockMode.Locked ? true : false;
+        Cursor.visible = !m_EnableMouseControl;
     }
 
     /// <summary>

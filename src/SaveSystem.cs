@@ -3,12 +3,13 @@ using System.IO;
 
 public static class SaveSystem
 {
-    public static void SavePlayerData(int slot)
+    public static void SavePlayerData(int slot, PlayerData data = null)
     {
         // Each slot has its own file in persistentDataPath, named by slot number.
         string slotField = "/meatBald" + slot.ToString() + ".BALD";
 
-        PlayerData data = new PlayerData(DataManager.Instance);
+        if (data == null)
+            data = new PlayerData(DataManager.Instance);
         File.WriteAllText(Application.persistentDataPath + slotField, JsonUtility.ToJson(data));
 
         DataManager.Instance.GetMasterSave().SaveToSlot(slot, data);

@@ -202,6 +202,7 @@ public class JobTests : Session
     {
         Run("wait 1.1");
         PickThroughInteract("Meat Cry");
+        PickThroughInteract("Mini Tweet");
         Base_Attack[] weapons = ThePlayer.GetPlayerAttackSlots().GetAttackSlotList().Select(w => w.GetComponent<Base_Attack>()).ToArray();
         foreach (string boost in new[] { "AttackUp", "HasteUp", "SizeUp", "HealthUp", "SpeedUp" })
             Item(boost).GetComponent<StatBoostBase>().OnPick();
@@ -211,15 +212,15 @@ public class JobTests : Session
         Assert.Equal(5.5f, Stats.Current_Speed, 3);
         Assert.Equal(0.9, Cycle(weapons[0]), 0.02);
         Assert.Equal(0.675, Cycle(weapons[1]), 0.02);
-        Assert.All(Host.Objects.Where(o => o.activeSelf && (o.GetComponent<Brick>() != null || o.GetComponent<Tear>() != null)),
+        Assert.All(Host.Objects.Where(o => o.activeSelf && (o.GetComponent<Brick>() != null || o.GetComponent<Tear>() != null || o.GetComponent<MiniTweet>() != null)),
             projectile => Assert.Equal(1.1f, projectile.transform.localScale.x, 3));
 
         float before = DataManager.Instance.DamageInflicted;
         Dummy(0, 2.2f);
         Run("mouse 960 1000");
         Assert.True(WaitFor(() => DataManager.Instance.DamageInflicted > before, 1));
-        // A boosted brick (10 + 10%) or tear (8 + 10%), whichever reaches it first.
-        Assert.Contains(System.Math.Round(DataManager.Instance.DamageInflicted - before, 1), new[] { 11, 8.8 });
+        // A boosted brick (10 + 10%), tear (8 + 10%) or bird (6 + 10%), whichever reaches it first.
+        Assert.Contains(System.Math.Round(DataManager.Instance.DamageInflicted - before, 1), new[] { 11, 8.8, 6.6 });
         AssertPauseTexts(" + 10%");
     }
 
@@ -309,6 +310,14 @@ public class JobTests : Session
         Run("wait 2");
         Assert.True(Object.FindObjectOfType<CanvasGroup>().alpha < 0.5f);
         Assert.Equal(2, Host.Objects.Count(o => o.GetComponent<Enemy>() != null && o.activeSelf));
+
+        // A scene with no Fade reloads too, although RestartLevel has stopped time.
+        Object.Destroy(Object.FindObjectOfType<Fade>().gameObject);
+        Run("wait 0.1");
+        LevelManager.Instance.RestartLevel();
+        Run("wait 0.1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotNull(Object.FindObjectOfType<Fade>());
     }
 
     [Fact]

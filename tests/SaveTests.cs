@@ -25,7 +25,7 @@ public class SaveTests : Session
     }
 
     [Fact]
-    public void SaveSystem_RoundTripsASlotAndClearSaveRewritesItFromTheList()
+    public void SaveSystem_RoundTripsASlotAndClearSaveEmptiesIt()
     {
         MasterSave saves = DataManager.Instance.GetMasterSave();
         DataManager.Instance.HighScoreList[0] = new HighScore("Cy", 7);
@@ -41,7 +41,7 @@ public class SaveTests : Session
         Assert.Equal("Ann", saves.GetSave(0).Name[0]);
         DataManager.Instance.HighScoreList[0] = new HighScore("Di", 1);
         saves.ClearSave(0);
-        Assert.Equal("Di", SaveSystem.LoadPlayerData(0).Name[0]);
-        Assert.Equal("Di", saves.GetSave(0).Name[0]);
+        Assert.Null(SaveSystem.LoadPlayerData(0).Name[0]);
+        Assert.Null(saves.GetSave(0).Name[0]);
     }
 }
