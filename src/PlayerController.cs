@@ -110,8 +110,8 @@ public class PlayerController : Interfaces.IPlayerController
     public void EnableMouseControl()
     {
         Cursor.lockState = CursorLockMode.None;
-        m_EnableMouseControl = Cursor.lockState == CursorLockMode.Locked ? true : false;
-        Cursor.visible = !m_EnableMouseControl;
+        m_EnableMouseControl = false;
+        Cursor.visible = true;
     }
 
     /// <summary>
