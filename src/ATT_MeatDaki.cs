@@ -17,7 +17,7 @@ public class ATT_MeatDaki : Base_Attack
 
     public int GetMaxLevel()
     {
-        return 6;
+        return Max_Level;
     }
 
     public void SetDakiOnField(GameObject dakiOnField)
