@@ -69,8 +69,6 @@ public class UIManager : MonoBehaviour
         this.HighScore = highscore;
     }
 
-    #region NewBalancingCode
-
     public GameObject GetEquipmentDisplay()
     {
         return EquipmentDisplay;
@@ -148,6 +146,4 @@ public class UIManager : MonoBehaviour
     {
         return UpgradesUI;
     }
-
-    #endregion
 }
