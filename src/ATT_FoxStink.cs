@@ -17,7 +17,7 @@ public class ATT_FoxStink : Base_Attack
         StinkCloud = Instantiate(Attack_Prefab);
         attackObject = StinkCloud.GetComponent<FoxStink>();
         // The cloud receives the fire rate at creation and is positioned at the player once.
-        attackObject.Init(Current_Damage, Current_Scale, LevelManager.Instance.GetPlayer().gameObject.transform.position, Current_FireRate);
+        attackObject.Init(Current_Damage, Current_Scale, LevelManager.Instance.GetPlayer().transform.position, Current_FireRate);
     }
 
     protected override void AttackEffect()

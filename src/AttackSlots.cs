@@ -31,7 +31,7 @@ public class AttackSlots : MonoBehaviour
     }
     public void AddToEquipmentList(GameObject attackToAdd)
     {
-        Attack_List.Add(attackToAdd.gameObject);
+        Attack_List.Add(attackToAdd);
         Attack_List[Attack_List.Count - 1].GetComponent<Base_Attack>().Init();
     }
 

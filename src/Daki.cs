@@ -52,7 +52,7 @@ public class Daki : MonoBehaviour
         {
             // The knockback is not normalized, so it grows with the enemy's distance from the
             // centre.
-            force = (Vector2)(other.transform.position - transform.position);
+            force = other.transform.position - transform.position;
             other.gameObject.GetComponent<Enemy>().ApplyDamage(Damage, force);
         }
     }

@@ -169,8 +169,7 @@ public class DataManager : MonoBehaviour
         {
             if (data.Name[i] != null)
             {
-                HighScore temp = new HighScore(data.Name[i], data.Score[i]);
-                HighScoreList[i] = temp;
+                HighScoreList[i] = new HighScore(data.Name[i], data.Score[i]);
             }
             else
             {

@@ -29,9 +29,7 @@ public class EB_MoveThenDash : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector2 playerPos = Vector2.zero;
-
-        playerPos = LevelManager.Instance.GetPlayer().transform.position;
+        Vector2 playerPos = LevelManager.Instance.GetPlayer().transform.position;
 
         if (canDash)
         {

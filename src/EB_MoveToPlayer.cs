@@ -17,9 +17,7 @@ public class EB_MoveToPlayer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector2 playerPos = Vector2.zero;
-
-        playerPos = LevelManager.Instance.GetPlayer().transform.position;
+        Vector2 playerPos = LevelManager.Instance.GetPlayer().transform.position;
 
         transform.position = Vector3.MoveTowards(transform.position, playerPos, enemy.GetSpeed() * Time.deltaTime);
 

@@ -27,7 +27,7 @@ public class FoxStink : MonoBehaviour
 
     private void Update()
     {
-        transform.position = LevelManager.Instance.GetPlayer().gameObject.transform.position;
+        transform.position = LevelManager.Instance.GetPlayer().transform.position;
     }
 
     private void OnTriggerStay2D(Collider2D collision)

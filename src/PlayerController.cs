@@ -121,7 +121,7 @@ public class PlayerController : Interfaces.IPlayerController
     public void DisableMouseControl()
     {
         Cursor.lockState = CursorLockMode.Locked;
-        m_EnableMouseControl = Cursor.lockState == CursorLockMode.Locked ? true : false;
+        m_EnableMouseControl = Cursor.lockState == CursorLockMode.Locked;
         Cursor.visible = !m_EnableMouseControl;
     }
     

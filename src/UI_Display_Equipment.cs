@@ -27,8 +27,7 @@ public class UI_Display_Equipment : MonoBehaviour
     /// </summary>
     public void SetStartingWeapon(GameObject startingWeapon)
     {
-        Base_Attack test =  startingWeapon.GetComponent<Base_Attack>();
-        StartingWeapon.GetComponent<Image>().sprite = test.GetImage();
+        StartingWeapon.GetComponent<Image>().sprite = startingWeapon.GetComponent<Base_Attack>().GetImage();
     }
 
     /// <summary>

@@ -38,8 +38,7 @@ public class UI_HealthBar : MonoBehaviour
         if(maxHealth != 0)
         {
             // Slider expects a 0 to 1 range, for example 30 / 120 gives 0.25.
-            float per = (float)currentHealth / maxHealth;
-            Sliderbar.value = per;
+            Sliderbar.value = (float)currentHealth / maxHealth;
         }
 
         HealthDisplay.text = currentHealth.ToString() + " / " + maxHealth.ToString();
