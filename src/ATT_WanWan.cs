@@ -49,14 +49,14 @@ public class ATT_WanWan : Base_Attack
 
 
         //calculate the other midpoints
-        float MAD_OFFSET_X = Mathf.Cos((angle - 45f) * Mathf.Deg2Rad);
-        float MAD_OFFSET_Y = Mathf.Sin((angle - 45f) * Mathf.Deg2Rad);
-        float MAD_OFFSET_X2 = Mathf.Cos((angle + 45f) * Mathf.Deg2Rad);
-        float MAD_OFFSET_Y2 = Mathf.Sin((angle + 45f) * Mathf.Deg2Rad);
+        float offsetXMinus45 = Mathf.Cos((angle - 45f) * Mathf.Deg2Rad);
+        float offsetYMinus45 = Mathf.Sin((angle - 45f) * Mathf.Deg2Rad);
+        float offsetXPlus45 = Mathf.Cos((angle + 45f) * Mathf.Deg2Rad);
+        float offsetYPlus45 = Mathf.Sin((angle + 45f) * Mathf.Deg2Rad);
 
 
-        Vector2 MAD_OFFSET_DIR = new Vector2(MAD_OFFSET_X, MAD_OFFSET_Y);
-        Vector2 MAD_OFFSET_DIR2 = new Vector2(MAD_OFFSET_X2, MAD_OFFSET_Y2);
+        Vector2 offsetDirMinus45 = new Vector2(offsetXMinus45, offsetYMinus45);
+        Vector2 offsetDirPlus45 = new Vector2(offsetXPlus45, offsetYPlus45);
 
         Vector2 spawnOffset = offsetDir * SpawnDistFromPlayer;
         Vector2 spawnPoint = playerPosition + spawnOffset;
@@ -68,37 +68,37 @@ public class ATT_WanWan : Base_Attack
         {
             case (0f):
                 PoolManager.Get(Attack_Prefab).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR2, angle); //spawn top middle
+                 Current_Scale, spawnPoint, offsetDirPlus45, angle); //spawn at angle + 45
                 PoolManager.Get(Letter_A).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, offsetDir, angle); //spawn ye olde midpoint
+                 Current_Scale, spawnPoint, offsetDir, angle); //spawn along the angle
                 PoolManager.Get(Letter_N).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR, angle); //spawn leftmost pedestrian
+                 Current_Scale, spawnPoint, offsetDirMinus45, angle); //spawn at angle - 45
                 break;
             case (90f):
                 PoolManager.Get(Attack_Prefab).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR2, angle);
+                 Current_Scale, spawnPoint, offsetDirPlus45, angle);
                 PoolManager.Get(Letter_A).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
                  Current_Scale, spawnPoint, offsetDir, angle);
                 PoolManager.Get(Letter_N).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR, angle);
+                 Current_Scale, spawnPoint, offsetDirMinus45, angle);
                 break;
             // From 180 onward the side directions swap between Attack_Prefab and Letter_N, so
             // their sides stay consistent as the circle turns.
             case (180f):
                 PoolManager.Get(Attack_Prefab).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR, angle);
+                 Current_Scale, spawnPoint, offsetDirMinus45, angle);
                 PoolManager.Get(Letter_A).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
                  Current_Scale, spawnPoint, offsetDir, angle);
                 PoolManager.Get(Letter_N).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR2, angle);
+                 Current_Scale, spawnPoint, offsetDirPlus45, angle);
                 break;
             case (270f):
                 PoolManager.Get(Attack_Prefab).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR, angle);
+                 Current_Scale, spawnPoint, offsetDirMinus45, angle);
                 PoolManager.Get(Letter_A).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
                  Current_Scale, spawnPoint, offsetDir, angle);
                 PoolManager.Get(Letter_N).GetComponent<WanWan>().Init(Current_Damage, Current_AttackDuraration,
-                 Current_Scale, spawnPoint, MAD_OFFSET_DIR2, angle);
+                 Current_Scale, spawnPoint, offsetDirPlus45, angle);
                 break;
         }
 
