@@ -14,9 +14,9 @@ public class Daki : MonoBehaviour
     /// <summary>
     /// While the weapon is below max level it records the latest Daki on the field.
     /// </summary>
-    public void Init(float damage, float lifeSpan, Vector2 size, float StartRot, ATT_MeatDaki go)
+    public void Init(float damage, float lifeSpan, Vector2 size, float StartRot, ATT_MeatDaki attack)
     {
-        source = go;
+        source = attack;
         Damage = damage;
         LifeSpan = lifeSpan;
         timeAlive = 0;
@@ -34,11 +34,11 @@ public class Daki : MonoBehaviour
             timeAlive += Time.deltaTime;
             // Degrees per second, so the full TotalRotation is covered over LifeSpan. A LifeSpan
             // of 0 would divide by zero.
-            float RotationTime = TotalRotation / LifeSpan;
-            float a = RotationTime * Time.deltaTime;
+            float rotationSpeed = TotalRotation / LifeSpan;
+            float rotationStep = rotationSpeed * Time.deltaTime;
             transform.position = LevelManager.Instance.GetPlayer().transform.position;
             // Clockwise rotation while staying centred on the player.
-            transform.Rotate(new Vector3(0, 0, -a));
+            transform.Rotate(new Vector3(0, 0, -rotationStep));
         }
         else
         {
