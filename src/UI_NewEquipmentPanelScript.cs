@@ -19,7 +19,7 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
     /// Keeps the instantiated equipment; index only grows, so more than 20 non-stat picks overflow
     /// this array.
     /// </summary>
-    GameObject[] test = new GameObject[20];
+    GameObject[] pickedEquipment = new GameObject[20];
     int index = 0;
 
     [SerializeField]
@@ -78,8 +78,8 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
         if (RandomChoiceGenerator.GetOption1().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != EnumNames.Equipment_Type.StatBoost)
         {
             // A copy is given to the player so the prefab in the pool is left untouched.
-            test[index] = Instantiate(RandomChoiceGenerator.GetOption1());
-            LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(test[index]);
+            pickedEquipment[index] = Instantiate(RandomChoiceGenerator.GetOption1());
+            LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(pickedEquipment[index]);
             RandomChoiceGenerator.RemoveFromOptions(RandomChoiceGenerator.GetIndexofOption1());
             // The display reads the prefab's icon; the stored pick still holds it after its pool
             // entry is removed.
@@ -98,8 +98,8 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
     {
         if (RandomChoiceGenerator.GetOption2().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != EnumNames.Equipment_Type.StatBoost)
         {
-            test[index] = Instantiate(RandomChoiceGenerator.GetOption2());
-            LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(test[index]);
+            pickedEquipment[index] = Instantiate(RandomChoiceGenerator.GetOption2());
+            LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(pickedEquipment[index]);
             RandomChoiceGenerator.RemoveFromOptions(RandomChoiceGenerator.GetIndexofOption2());
             UIManager.Instance.GetEquipmentDisplay().GetComponent<UI_Display_Equipment>().SetAttackSlotDisplay(RandomChoiceGenerator.GetOption2());
             index++;
@@ -115,8 +115,8 @@ public class UI_NewEquipmentPanelScript : MonoBehaviour
     {
         if (RandomChoiceGenerator.GetOption3().GetComponent<Interfaces.IEquipment>().GetEquipmentType() != EnumNames.Equipment_Type.StatBoost)
         {
-            test[index] = Instantiate(RandomChoiceGenerator.GetOption3());
-            LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(test[index]);
+            pickedEquipment[index] = Instantiate(RandomChoiceGenerator.GetOption3());
+            LevelManager.Instance.GetPlayer().GetPlayerAttackSlots().AddToEquipmentList(pickedEquipment[index]);
             RandomChoiceGenerator.RemoveFromOptions(RandomChoiceGenerator.GetIndexofOption3());
             UIManager.Instance.GetEquipmentDisplay().GetComponent<UI_Display_Equipment>().SetAttackSlotDisplay(RandomChoiceGenerator.GetOption3());
             index++;
