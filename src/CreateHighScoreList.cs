@@ -37,9 +37,9 @@ public class CreateHighScoreList : MonoBehaviour
                 // Score objects are named by the bare index, name objects by Name plus the index.
                 ScoreList[i] = new GameObject(i.ToString());
                 ScoreList[i].transform.SetParent(ScoreTaget.transform,false);
-                TextMeshProUGUI shareScore = ScoreList[i].AddComponent<TextMeshProUGUI>();
-                shareScore.text = DataManager.Instance.HighScoreList[i].Score.ToString();
-                shareScore.alignment = TextAlignmentOptions.Center;
+                TextMeshProUGUI currentScore = ScoreList[i].AddComponent<TextMeshProUGUI>();
+                currentScore.text = DataManager.Instance.HighScoreList[i].Score.ToString();
+                currentScore.alignment = TextAlignmentOptions.Center;
             }
         }
 
@@ -72,9 +72,9 @@ public class CreateHighScoreList : MonoBehaviour
                 currentname.text = DataManager.Instance.HighScoreList[i].Name;
                 currentname.alignment = TextAlignmentOptions.Center;
 
-                TextMeshProUGUI shareScore = ScoreList[i].GetComponent<TextMeshProUGUI>();
-                shareScore.text = DataManager.Instance.HighScoreList[i].Score.ToString();
-                shareScore.alignment = TextAlignmentOptions.Center;
+                TextMeshProUGUI currentScore = ScoreList[i].GetComponent<TextMeshProUGUI>();
+                currentScore.text = DataManager.Instance.HighScoreList[i].Score.ToString();
+                currentScore.alignment = TextAlignmentOptions.Center;
             }
         }
     }
