@@ -41,14 +41,14 @@ public class UI_Upgrades : MonoBehaviour
         UIManager.Instance.SetUpgradesUI(gameObject);
 
         //Setting Empty Default Text
-        Option1.GetComponent<OptionPanel>().GetImage().sprite = EmptyOption;
-        Option1.GetComponent<OptionPanel>().GetDiscriptionBox().text = EmptyText;
+        Option1.GetImage().sprite = EmptyOption;
+        Option1.GetDiscriptionBox().text = EmptyText;
 
-        Option2.GetComponent<OptionPanel>().GetImage().sprite = EmptyOption;
-        Option2.GetComponent<OptionPanel>().GetDiscriptionBox().text = EmptyText;
+        Option2.GetImage().sprite = EmptyOption;
+        Option2.GetDiscriptionBox().text = EmptyText;
 
-        Option3.GetComponent<OptionPanel>().GetImage().sprite = EmptyOption;
-        Option3.GetComponent<OptionPanel>().GetDiscriptionBox().text = EmptyText;
+        Option3.GetImage().sprite = EmptyOption;
+        Option3.GetDiscriptionBox().text = EmptyText;
         //END
 
         UIManager.Instance.GetUpgradesUI().SetActive(false);
@@ -147,14 +147,14 @@ public class UI_Upgrades : MonoBehaviour
         equipmentList.Clear();
 
         //Reset Text Display
-        Option1.GetComponent<OptionPanel>().GetImage().sprite = EmptyOption;
-        Option1.GetComponent<OptionPanel>().GetDiscriptionBox().text = EmptyText;
+        Option1.GetImage().sprite = EmptyOption;
+        Option1.GetDiscriptionBox().text = EmptyText;
 
-        Option2.GetComponent<OptionPanel>().GetImage().sprite = EmptyOption;
-        Option2.GetComponent<OptionPanel>().GetDiscriptionBox().text = EmptyText;
+        Option2.GetImage().sprite = EmptyOption;
+        Option2.GetDiscriptionBox().text = EmptyText;
 
-        Option3.GetComponent<OptionPanel>().GetImage().sprite = EmptyOption;
-        Option3.GetComponent<OptionPanel>().GetDiscriptionBox().text = EmptyText;
+        Option3.GetImage().sprite = EmptyOption;
+        Option3.GetDiscriptionBox().text = EmptyText;
         //END
 
     }
@@ -165,9 +165,9 @@ public class UI_Upgrades : MonoBehaviour
     /// </summary>
     void ResetButtonListeners()
     {
-        Option1.GetComponent<OptionPanel>().GetButton().onClick.RemoveAllListeners();
-        Option2.GetComponent<OptionPanel>().GetButton().onClick.RemoveAllListeners();
-        Option3.GetComponent<OptionPanel>().GetButton().onClick.RemoveAllListeners();
+        Option1.GetButton().onClick.RemoveAllListeners();
+        Option2.GetButton().onClick.RemoveAllListeners();
+        Option3.GetButton().onClick.RemoveAllListeners();
     }
 
     /// <summary>
@@ -187,7 +187,7 @@ public class UI_Upgrades : MonoBehaviour
         RandomNum1 = Random.Range(0, equipmentList.Count);
         Pick1 = equipmentList[RandomNum1];
 
-        OptionPanel op = Option1.GetComponent<OptionPanel>();
+        OptionPanel op = Option1;
         op.GetImage().sprite = Pick1.GetImage();
         op.GetDiscriptionBox().text = Pick1.GetDiscription();
         op.GetButton().onClick.AddListener(ButtonChoice1);
@@ -209,7 +209,7 @@ public class UI_Upgrades : MonoBehaviour
 
             Pick2 = equipmentList[RandomNum2];
 
-            OptionPanel op2 = Option2.GetComponent<OptionPanel>();
+            OptionPanel op2 = Option2;
             op2.GetImage().sprite = Pick2.GetImage();
             op2.GetDiscriptionBox().text = Pick2.GetDiscription();
 
@@ -228,7 +228,7 @@ public class UI_Upgrades : MonoBehaviour
 
                 Pick3 = equipmentList[RandomNum3];
 
-                OptionPanel op3 = Option3.GetComponent<OptionPanel>();
+                OptionPanel op3 = Option3;
                 op3.GetImage().sprite = Pick3.GetImage();
                 op3.GetDiscriptionBox().text = Pick3.GetDiscription();
 
